@@ -3,7 +3,6 @@ using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.Aplicativ
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloBase.DispositivosAplicativo;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.Aplicativos;
 using Solribex.Maquina.Cadastro.DominioCapacidade.Mensagens.ModuloFertilizacao.DispositivoAplicativos;
-using Solribex.Maquina.Controladores.Mensagens;
 using Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos;
 using Solribex.Maquina.Mensagens.ModuloCapacidade.Aplicativos.Dados;
 using Solribex.Maquina.Mensagens.ModuloOperacao.SessoesDoDispositivo.Dados;

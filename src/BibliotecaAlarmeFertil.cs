@@ -10,7 +10,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
     /// assigning a property is enough to notify bound screens.
     /// </summary>
     [AddINotifyPropertyChangedInterface]
-    public class BibliotecaAlarmeFertil
+    public class BibliotecaAlarmeFertil : System.ComponentModel.INotifyPropertyChanged
     {
         public BibliotecaAlarmeFertil(
             string nome,
