@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using Solribex.Terminal.Exemplo;
 using Xunit;
@@ -16,11 +14,8 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.T
         public void EachOfTheThirtyConfigurationsResolvesToOneInstance()
         {
             using var terminal = new TerminalFertil("20", TextWriter.Null);
-            var configuracoes = typeof(ConfiguracaoFertil).Assembly.GetTypes()
-                .Where(tipo => tipo.IsSubclassOf(typeof(ConfiguracaoFertil)) && !tipo.IsAbstract).ToArray();
-
-            Assert.Equal(30, configuracoes.Length);
-            foreach (var tipo in configuracoes)
+            Assert.Equal(30, Configuracoes.Todas.Length);
+            foreach (var tipo in Configuracoes.Todas)
                 Assert.Same(terminal.Container.GetRequiredService(tipo), terminal.Container.GetRequiredService(tipo));
         }
     }
