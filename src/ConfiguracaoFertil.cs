@@ -359,8 +359,9 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         /// <returns>Task.</returns>
         public async Task<InformacaoShapePoligono> CarregarShapeAoInicializar()
         {
-            // Reads the work pointed to by the controller's current session; this reads through
-            // Controlador without the null check that CarregandoShape makes.
+            // Reads the work pointed to by the controller's current session; without a controller
+            // there is no session, so no polygon is read back.
+            if (ModeloAplicacaoControladorFertil.Controlador == null) return null;
             Result<TrabalhoPorAplicacao<MetasSensorFertil, MetasAlarmeFertil, MetasIndicadorFertil>, AvisosTrabalhoPorAplicacao> obter =
                 await RepositorioTrabalhoPorAplicacao
                 .Obter<MetasSensorFertil, MetasAlarmeFertil, MetasIndicadorFertil>(
