@@ -119,6 +119,18 @@ namespace Solribex.Terminal.Exemplo
         public Task IniciarAsync() =>
             Navegacao.PushAsync(Container.GetRequiredService<Factory<PresenterBase<AplicativoFertilTerminal, Void, Void>>>().Create(), default(Void));
 
+        /// <summary>A connected device reports an alarm, critical or summary, through the device monitor.</summary>
+        public static void ReportarAlarme(IdentidadeDispositivo dispositivo, bool critico, IdentidadeAlarme alarme, float valor)
+        {
+            var dataHora = CoarseSolribexEpochDateTime.Now;
+            if (critico)
+                MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme.First(colecao => colecao.IdentidadeDispositivo == dispositivo).Alarmes
+                    .Add(new ApontamentoAlarme(new IdentidadeApontamentoAlarme(alarme, dataHora), Position2D.Zero, valor));
+            else
+                MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.First(colecao => colecao.IdentidadeDispositivo == dispositivo).Alarmes
+                    .Add(new ApontamentoAlarmeResumido(new IdentidadeApontamentoAlarmeResumido(alarme, dataHora), Position2D.Zero, valor));
+        }
+
         public void Dispose() => Container.Dispose();
     }
 
@@ -194,20 +206,9 @@ namespace Solribex.Terminal.Exemplo
                 saida.WriteLine("no fertilizer controller is connected");
                 return;
             }
-            var dispositivo = controlador.Identidade.IdentidadeDispositivo;
-            var alarme = new IdentidadeAlarme(FabricaIdentidadeTipoAplicacao.Fertil, uint.Parse(partes[1]));
-            if (critico)
-            {
-                MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme.First(colecao => colecao.IdentidadeDispositivo == dispositivo).Alarmes
-                    .Add(new ApontamentoAlarme(new IdentidadeApontamentoAlarme(alarme, CoarseSolribexEpochDateTime.Now), Position2D.Zero, Numero(partes[2])));
-                saida.WriteLine($"UltimoAlarmeCritico: {configuracao.UltimoAlarmeCritico}");
-            }
-            else
-            {
-                MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.First(colecao => colecao.IdentidadeDispositivo == dispositivo).Alarmes
-                    .Add(new ApontamentoAlarmeResumido(new IdentidadeApontamentoAlarmeResumido(alarme, CoarseSolribexEpochDateTime.Now), Position2D.Zero, Numero(partes[2])));
-                saida.WriteLine($"UltimoAlarme: {configuracao.UltimoAlarme}");
-            }
+            TerminalFertil.ReportarAlarme(controlador.Identidade.IdentidadeDispositivo, critico,
+                new IdentidadeAlarme(FabricaIdentidadeTipoAplicacao.Fertil, uint.Parse(partes[1])), Numero(partes[2]));
+            saida.WriteLine(critico ? $"UltimoAlarmeCritico: {configuracao.UltimoAlarmeCritico}" : $"UltimoAlarme: {configuracao.UltimoAlarme}");
             foreach (var (nome, lista) in new[] { ("ListaAlarmesCriticos", configuracao.ListaAlarmesCriticos), ("ListaAlarmes", configuracao.ListaAlarmes), ("ListaTodosAlarmes", configuracao.ListaTodosAlarmes) })
             {
                 saida.WriteLine($"{nome} ({lista.Count}):");

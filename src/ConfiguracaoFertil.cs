@@ -106,7 +106,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         #region Construtores
 
         /// <summary>
-        /// Cria os comandos do aplicativo e registra os eventos das coleções de apontamentos de alarme.
+        /// Cria os comandos do aplicativo; os eventos das coleções de apontamentos de alarme são registrados em OnRunStarting.
         /// </summary>
         /// <param name="bus">Sistema de mensagens da arquitetura.</param>
         /// <param name="messageDialog">Sistema de dialogo entra a interface de usuario.</param>
@@ -152,10 +152,6 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
             ListaTodosAlarmes = new ObservableCollection<BibliotecaAlarmeFertil>();
             ListaAlarmes = new ObservableCollection<BibliotecaAlarmeFertil>();
             listaAlarmesFertil = new ObservableCollection<Alarme>();
-            // Both outer collections share one handler, which uses the sender type to choose which
-            // inner lists to watch.
-            MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme.CollectionChanged += ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
-            MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.CollectionChanged += ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
             ExibirCarregarShape = new SynchronizedCommand(() => TaskCarregarShape());
         }
 
@@ -449,7 +445,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         /// <returns>Task.</returns>
         protected override Task OnRunFinishing()
         {
-            // Detaches the handlers added in the constructor so the device monitor no longer holds
+            // Detaches the handlers added in OnRunStarting so the device monitor no longer holds
             // this instance after the run ends.
             MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme.CollectionChanged -= ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
             MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.CollectionChanged -= ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
@@ -468,6 +464,12 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
             // Alarm names must be loaded before alarm events can be named; events arriving earlier
             // are dropped.
             await TaskObterAlarmes().WithSync();
+            // Both outer collections share one handler, which uses the sender type to choose which
+            // inner lists to watch. It runs once here for the devices already connected.
+            MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme.CollectionChanged += ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
+            MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.CollectionChanged += ColecaoDeColecaoApontamentoAlarme_CollectionChanged;
+            ColecaoDeColecaoApontamentoAlarme_CollectionChanged(MonitorDispositivos.ColecaoDeColecaoApontamentoAlarme, null);
+            ColecaoDeColecaoApontamentoAlarme_CollectionChanged(MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido, null);
         }
 
         #endregion
@@ -489,8 +491,6 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
                 // collection changes.
                 for (int i = 0; i < MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido.Count; i++)
                 {
-                    // Inner collections that already existed before the first outer change get no
-                    // handler until the outer collection changes.
                     MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido[i].Alarmes.CollectionChanged -= ListaAlarmesResumido_CollectionChanged;
                     MonitorDispositivos.ColecaoDeColecaoApontamentoAlarmeResumido[i].Alarmes.CollectionChanged += ListaAlarmesResumido_CollectionChanged;
                 }
@@ -528,13 +528,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
                             // Alarms not found in the list loaded by TaskObterAlarmes also end the
                             // handler; before that list loads every lookup returns null.
                             if (nomealarme == null) return;
-                            // Alterar changes the single UltimoAlarmeCritico instance in place, so
-                            // each entry added below refers to that same object.
+                            // Alterar changes the single UltimoAlarmeCritico instance in place; each
+                            // alarm gets its own entry in the lists.
                             UltimoAlarmeCritico.Alterar(nomealarme, valorAtualizado.Identidade.IdentidadeAlarme, valorAtualizado.Identidade.DataHora, valorAtualizado.Geometria, valorAtualizado.Valor);
-                            // The same object goes into both the critical list and the list of all
+                            var alarme = new BibliotecaAlarmeFertil(nomealarme, valorAtualizado.Identidade.IdentidadeAlarme, valorAtualizado.Identidade.DataHora, valorAtualizado.Geometria, valorAtualizado.Valor);
+                            // The same entry goes into both the critical list and the list of all
                             // alarms.
-                            ListaAlarmesCriticos.Add(UltimoAlarmeCritico);
-                            ListaTodosAlarmes.Add(UltimoAlarmeCritico);
+                            ListaAlarmesCriticos.Add(alarme);
+                            ListaTodosAlarmes.Add(alarme);
                         }
                     }
                 }
@@ -561,11 +562,12 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
                             if (valorAtualizado.Identidade.IdentidadeAlarme.IdentidadeTipoAplicacao != FabricaIdentidadeTipoAplicacao.Fertil) return;
                             var nomealarme = TaskValidarNome(valorAtualizado.Identidade.IdentidadeAlarme);
                             if (nomealarme == null) return;
-                            // UltimoAlarme is changed in place, so ListaAlarmes and
-                            // ListaTodosAlarmes receive the same reference each time.
+                            // UltimoAlarme is changed in place; ListaAlarmes and ListaTodosAlarmes
+                            // receive a new entry for each alarm.
                             UltimoAlarme.Alterar(nomealarme, valorAtualizado.Identidade.IdentidadeAlarme, valorAtualizado.Identidade.DataHora, valorAtualizado.Geometria, valorAtualizado.Valor);
-                            ListaAlarmes.Add(UltimoAlarme);
-                            ListaTodosAlarmes.Add(UltimoAlarme);
+                            var alarme = new BibliotecaAlarmeFertil(nomealarme, valorAtualizado.Identidade.IdentidadeAlarme, valorAtualizado.Identidade.DataHora, valorAtualizado.Geometria, valorAtualizado.Valor);
+                            ListaAlarmes.Add(alarme);
+                            ListaTodosAlarmes.Add(alarme);
                         }
                     }
                 }
