@@ -200,6 +200,11 @@ namespace Solribex.Terminal.Exemplo
 
         private static void Alarme(ConfiguracaoFertil configuracao, bool critico, string[] partes, TextWriter saida)
         {
+            if (partes.Length < 3)
+            {
+                saida.WriteLine($"incomplete command, wanted {partes[0]} <alarm> <value>: {string.Join(' ', partes)}");
+                return;
+            }
             var controlador = configuracao.ModeloAplicacaoControladorFertil.Controlador;
             if (controlador == null)
             {
