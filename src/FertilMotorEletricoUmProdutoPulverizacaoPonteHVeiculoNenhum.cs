@@ -74,6 +74,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo =>
             new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 3);
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)configuracaoFertil)?.Dispose();
+            ((IDisposable)configuracaoPulverizacao)?.Dispose();
+            ((IDisposable)configuracaoVeiculo)?.Dispose();
+        }
+
         protected override async Task TarefaExibirConfiguracaoFertil()
         {
             // Lazy creation keeps the factory from being called until the screen is first opened.

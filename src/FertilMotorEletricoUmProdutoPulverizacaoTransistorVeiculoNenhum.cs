@@ -14,8 +14,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 {
     /// <summary>
     /// Variant that pairs the electric-motor single-product fertilizer unit with the transistor
-    /// sprayer and no vehicle module. This class has no Dispose override, so the presenters it
-    /// creates are not disposed here.
+    /// sprayer and no vehicle module. The presenters it creates are released in Dispose.
     /// </summary>
     public class FertilMotorEletricoUmProdutoPulverizacaoTransistorVeiculoNenhum : ConfiguracaoFertil
     {
@@ -81,6 +80,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         /// </summary>
         protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo =>
             new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 2);
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)configuracaoFertil)?.Dispose();
+            ((IDisposable)configuracaoPulverizacao)?.Dispose();
+            ((IDisposable)configuracaoVeiculo)?.Dispose();
+        }
 
         protected override async Task TarefaExibirConfiguracaoFertil()
         {

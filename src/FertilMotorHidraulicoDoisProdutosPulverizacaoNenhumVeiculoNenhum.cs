@@ -88,6 +88,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo =>
             new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 5);
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)configuracaoFertil)?.Dispose();
+            ((IDisposable)configuracaoPulverizacao)?.Dispose();
+            ((IDisposable)configuracaoVeiculo)?.Dispose();
+        }
+
         /// <summary>
         /// On the first call the fertiliser page is built. Every later call pushes that same
         /// instance, so values entered earlier remain.

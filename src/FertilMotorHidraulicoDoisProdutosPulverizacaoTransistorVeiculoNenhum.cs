@@ -66,6 +66,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 
         #region Tarefas
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)configuracaoFertil)?.Dispose();
+            ((IDisposable)configuracaoPulverizacao)?.Dispose();
+            ((IDisposable)configuracaoVeiculo)?.Dispose();
+        }
+
         /// <summary>
         /// Creates the fertilizer setup presenter only once; later requests push the same instance,
         /// so its state survives between visits.

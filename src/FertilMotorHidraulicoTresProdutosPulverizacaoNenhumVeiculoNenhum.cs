@@ -53,6 +53,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 		/// </summary>
 		protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo => new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 0x0006U);
 
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+			((IDisposable)configuracaoFertil)?.Dispose();
+			((IDisposable)configuracaoPulverizacao)?.Dispose();
+			((IDisposable)configuracaoVeiculo)?.Dispose();
+		}
+
 		protected override async Task TarefaExibirConfiguracaoFertil()
 		{
 			// The first request creates the presenter and later requests push the same instance

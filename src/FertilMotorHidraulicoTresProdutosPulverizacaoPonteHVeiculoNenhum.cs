@@ -59,6 +59,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 		/// </summary>
 		protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo { get => new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 12); }
 
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+			((IDisposable)configuracaoFertil)?.Dispose();
+			((IDisposable)configuracaoPulverizacao)?.Dispose();
+			((IDisposable)configuracaoVeiculo)?.Dispose();
+		}
+
 		/// <summary>
 		/// Creates the fertilizer page once, then pushes the same instance each time with the
 		/// fertilizer controller's identity as its argument.

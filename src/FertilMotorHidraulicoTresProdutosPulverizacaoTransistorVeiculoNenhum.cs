@@ -58,6 +58,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 		/// </summary>
 		protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo { get => new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 9); }
 
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+			((IDisposable)configuracaoFertil)?.Dispose();
+			((IDisposable)configuracaoPulverizacao)?.Dispose();
+			((IDisposable)configuracaoVeiculo)?.Dispose();
+		}
+
 		/// <summary>
 		/// Creates the fertilizer page once and pushes it with the fertilizer controller's identity
 		/// as its argument.

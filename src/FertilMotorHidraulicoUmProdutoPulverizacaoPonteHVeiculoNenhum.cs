@@ -81,6 +81,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
             IdentidadeAplicativo,
             (ushort)10);
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            configuracaoFertil?.Dispose();
+            configuracaoPulverizacao?.Dispose();
+            configuracaoVeiculo?.Dispose();
+        }
+
         /// <summary>
         /// Lazily creates the fertilizer page, then pushes it with that unit's identity.
         /// </summary>

@@ -88,6 +88,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 
         #region Métodos
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            configuracaoFertil?.Dispose();
+            configuracaoPulverizacao?.Dispose();
+            configuracaoVeiculo?.Dispose();
+        }
+
         /// <summary>
         /// The presenter is created only on the first call. This lazy check runs without a lock, so
         /// it relies on calls coming through the synchronization context one at a time.

@@ -163,6 +163,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
 
         protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo => new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 17);
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)apresentacaoConfiguracaoFertil)?.Dispose();
+            ((IDisposable)apresentacaoConfiguracaoPulverizacao)?.Dispose();
+            ((IDisposable)apresentacaoConfiguracaoVeiculo)?.Dispose();
+        }
+
         protected override async Task TarefaExibirConfiguracaoFertil()
         {
             apresentacaoConfiguracaoFertil ??= fabricaConfiguracaoFertil.Create();
@@ -231,6 +239,14 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         public ModeloAplicacaoControladorVeiculoGuia ModeloAplicacaoControladorVeiculoGuia { get; }
 
         protected override IdentidadeConfiguracaoAplicativo IdentidadeConfiguracaoAplicativo => new IdentidadeConfiguracaoAplicativo(IdentidadeAplicativo, 27);
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ((IDisposable)configuracaoFertil)?.Dispose();
+            ((IDisposable)configuracaoPulverizacao)?.Dispose();
+            ((IDisposable)configuracaoVeiculo)?.Dispose();
+        }
 
         protected override async Task TarefaExibirConfiguracaoFertil()
         {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using Solribex.Maquina.Controladores.ModeloAplicacao;
@@ -33,9 +32,8 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.T
             return dados;
         }
 
-        public static TheoryData<Type> ConfiguracoesQueSobrescrevemDispose() =>
-            new TheoryData<Type>(Configuracoes.Todas.Where(tipo =>
-                tipo.GetMethod("Dispose", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, new[] { typeof(bool) }) != null));
+        public static TheoryData<Type> ConfiguracoesQueNavegam() =>
+            new TheoryData<Type>(Configuracoes.Todas.Where(tipo => tipo != typeof(FertilNenhum)));
 
         [Theory]
         [MemberData(nameof(ComandosDeCadaConfiguracao))]
@@ -80,7 +78,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.T
         }
 
         [Theory]
-        [MemberData(nameof(ConfiguracoesQueSobrescrevemDispose))]
+        [MemberData(nameof(ConfiguracoesQueNavegam))]
         public async Task DisposingAConfigurationDisposesTheScreensItOpened(Type tipo)
         {
             using var terminal = new TerminalFertil("20", TextWriter.Null);
