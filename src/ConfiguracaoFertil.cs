@@ -437,7 +437,7 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil
         /// Chama a função CarregandoShape().
         /// </summary>
         /// <returns>Task.</returns>
-        protected virtual Task TaskCarregarShape() => Task.Run(() => { CarregandoShape().GetAwaiter(); });
+        protected virtual Task TaskCarregarShape() => Task.Run(() => CarregandoShape());
 
         /// <summary>
         /// Roda ao encerrar a aplicação, funçã para evitar vazamento de memoria.
