@@ -24,16 +24,19 @@ namespace Solribex.Maquina.Controladores.ModeloApresentacao.Aplicativos.Fertil.T
             (nameof(ConfiguracaoFertil.ExibirConfiguracaoVeiculo), typeof(ModeloAplicacaoControladorVeiculo), typeof(ModeloApresentacaoConfiguracaoVeiculo<>)),
         };
 
+        /// <summary>Every configuration that opens its units' screens: all but FertilNenhum.</summary>
+        private static readonly Type[] QueNavegam = Configuracoes.Todas.Where(tipo => tipo != typeof(FertilNenhum)).ToArray();
+
         public static TheoryData<Type, int> ComandosDeCadaConfiguracao()
         {
             var dados = new TheoryData<Type, int>();
-            foreach (var tipo in Configuracoes.Todas.Where(tipo => tipo != typeof(FertilNenhum)))
+            foreach (var tipo in QueNavegam)
                 for (int unidade = 0; unidade < Unidades.Length; unidade++) dados.Add(tipo, unidade);
             return dados;
         }
 
         public static TheoryData<Type> ConfiguracoesQueNavegam() =>
-            new TheoryData<Type>(Configuracoes.Todas.Where(tipo => tipo != typeof(FertilNenhum)));
+            new TheoryData<Type>(QueNavegam);
 
         [Theory]
         [MemberData(nameof(ComandosDeCadaConfiguracao))]
